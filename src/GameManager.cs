@@ -8,7 +8,6 @@ using static Utility;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using UnityEngine.EventSystems;
-using Com.Dorsaro.Extension;
 using UnityEngine.UI;
 
 

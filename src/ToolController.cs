@@ -68,7 +68,7 @@ public class ToolController : MonoBehaviour
                     GameObject beard = goBeard.transform.GetChild(int.Parse(m_LevelController.currentBeardForBeardWash[i].name) - 1).gameObject;
                     beard.SetActive(true);
                     beard.GetComponent<Beard>().type = m_LevelController.currentBeardForBeardWash[i].type;
-                    if (m_LevelController.currentBeardForBeardWash[i].type == Beard.BeardType.Big)
+                    if (m_LevelController.currentBeardForBeardWash[i].type == BeardType.Big)
                     {
                         beard.GetComponent<MeshRenderer>().material = smallBeardMat;
                     }
@@ -81,7 +81,7 @@ public class ToolController : MonoBehaviour
                     GameObject beard = goBeard.transform.GetChild(int.Parse(m_LevelController.currentBeardForBeardWash[i].name)).gameObject;
                     beard.SetActive(true);
                     beard.GetComponent<Beard>().type = m_LevelController.currentBeardForBeardWash[i].type;
-                    if (m_LevelController.currentBeardForBeardWash[i].type == Beard.BeardType.Big)
+                    if (m_LevelController.currentBeardForBeardWash[i].type == BeardType.Big)
                     {
                         beard.GetComponent<MeshRenderer>().material = mediumBeardMat;
                     }

@@ -51,9 +51,9 @@ public static class Utility
 	public static string WELLDONE_SCENE = "WelDoneScene";
 	public static string FreeMode1stTime = "FreeMode1stTime";
 
-	public static string COIN_PACK_1 = "co.elsalio.barber.shop.simulator.3d.200coins";
-	public static string COIN_PACK_2 = "co.elsalio.barber.shop.simulator.3d.500coins";
-	public static string COIN_PACK_3 = "co.elsalio.barber.shop.simulator.3d.1000coins";
+	public const string COIN_PACK_1 = "co.elsalio.barber.shop.simulator.3d.200coins";
+	public const string COIN_PACK_2 = "co.elsalio.barber.shop.simulator.3d.500coins";
+	public const string COIN_PACK_3 = "co.elsalio.barber.shop.simulator.3d.1000coins";
 	public static string PACK_1_CURRENCY = "Currency " + COIN_PACK_1;
 	public static string PACK_2_CURRENCY = "Currency " + COIN_PACK_2;
 	public static string PACK_3_CURRENCY = "Currency " + COIN_PACK_3;

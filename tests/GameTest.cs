@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is shared: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game afresh through the example, as `dotnet run --project example` does, and drives it
+/// with the example's commands. A test fails if the game's code raised an exception.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly StringWriter screen = new StringWriter();
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        Engine.output = screen;
+        Engine.log = TextWriter.Null;
+        Game.Boot();
+    }
+
+    protected static void Run(params string[] commands)
+    {
+        foreach (var command in commands) Game.Run(command);
+    }
+
+    protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+
+    protected static GameObject Find(string name) { return GameObject.Find(name); }
+
+    protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+    public void Dispose()
+    {
+        Assert.True(Engine.exceptions == 0, screen.ToString());
+    }
+}
