@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Cinemachine;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -13,6 +14,15 @@ public static partial class Scenes
     {
         SceneManager.Register(Utility.MAIN_MENU, MainMenu);
         SceneManager.Register(Utility.LEVEL_SELECTION, LevelSelection);
+        SceneManager.Register(Utility.ANIMATION, Animation);
+        SceneManager.Register(Utility.LEVEL_TASK, LevelTask);
+    }
+
+    /// <summary>The 40 levels, as the main menu's LevelController holds them in its scene.</summary>
+    [System.Serializable]
+    public class LevelList
+    {
+        public List<LevelObjective> allLevelObjective;
     }
 
     #region Main menu
@@ -48,7 +58,7 @@ public static partial class Scenes
         foreach (var clip in new[] { "Click", "Razor", "Trimmer", "Scissor", "Towel", "Perfume", "Comb", "AfterShave", "Shower" })
             sound.SoundClip.Add(Build.Clip(clip, 1));
 
-        Build.Add<LevelController>("LevelController");
+        Build.Add<LevelController>("LevelController").allLevelObjective = JsonUtility.FromJson<LevelList>(Resources.Load<TextAsset>("Levels").text).allLevelObjective;
         Build.Add<UnityInApp>("UnityInApp");
         Build.Add<AdMob>("AdMob");
         Build.Add<FacebookAudienceNetwork>("FacebookAudienceNetwork");
@@ -87,6 +97,77 @@ public static partial class Scenes
         var selection = canvas.gameObject.AddComponent<LevelSelection>();
         selection.totalCoinText = Build.Text("Coins", canvas);
         Build.Button("Back", canvas, selection, "BackButtonClicked");
+        Build.Button("Shop", canvas, selection, "ShopButtonClicked");
+        Build.Button("GetCoin", canvas, selection, "GetCoin");
+        Build.Button("UnlockAll", canvas, selection, "UnlockAllLevel");
+        Build.Button("LockAll", canvas, selection, "LockAllLevel");
+        var viewport = Build.Panel("Viewport", canvas);
+        selection.viewport = viewport.gameObject;
+        var scroller = viewport.gameObject.AddComponent<LevelSelectionScroller>();
+        scroller.parent = Build.Panel("Pages", viewport);
+        scroller.noOfItems = 4;
+        scroller.gapBetweenChilds = 1920;
+        scroller.scrollSpeed = 9600;
+        scroller.LeftArrow = Build.Button("Left", canvas, scroller, "ArrowButtonClicked", "Left");
+        scroller.rightArrow = Build.Button("Right", canvas, scroller, "ArrowButtonClicked", "Right");
+        // Ten levels a page; each button opens its level through the persistent LevelController.
+        for (int page = 0; page < scroller.noOfItems; page++)
+        {
+            var row = Build.Panel("Page" + (page + 1), scroller.parent);
+            row.anchoredPosition = new Vector2(1920 * page, 0);
+            selection.parentOfLevel.Add(row.gameObject);
+            for (int level = page * 10 + 1; level <= page * 10 + 10; level++)
+            {
+                int number = level;
+                Build.Button("Level" + level, row, null, null).onClick.AddListener(() => LevelController.instance.LevelButtonClicked(number));
+            }
+        }
+        selection.scissorImage = Build.Image("Scissor", canvas).gameObject;
+        Build.Add<EventSystem>("EventSystem");
+    }
+    #endregion
+
+    #region Level intro and task list
+    /// <summary>The main camera under its pivot, as every 3D scene has it.</summary>
+    static Camera CameraRig(out GameObject pivot)
+    {
+        pivot = Build.Node("CameraPivot");
+        pivot.transform.position = new Vector3(0, 0, -10);
+        var camera = Build.Add<Camera>("Main Camera", pivot.transform);
+        camera.gameObject.tag = "MainCamera";
+        camera.gameObject.AddComponent<CinemachineBrain>();
+        return camera;
+    }
+
+    static void Animation()
+    {
+        CameraRig(out _);
+        var dolly = Build.Node("DollyCamera");
+        dolly.AddComponent<CinemachineVirtualCamera>();
+        dolly.AddComponent<CinemachineTrackedDolly>();
+        dolly.AddComponent<DollyCamera>();
+        var intro = Build.Add<AnimSceneController>("Intro");
+        // The intro clip ends with its animation event, which calls LoadLevelTask.
+        intro.gameObject.AddComponent<Animator>().AddClip("", 4, value => intro.LoadLevelTask());
+    }
+
+    static void LevelTask()
+    {
+        var canvas = Build.Panel("LevelTaskCanvas");
+        var levelTask = canvas.gameObject.AddComponent<LevelTask>();
+        levelTask.LevelText = Build.Text("LevelText", canvas);
+        string[] labels = { "Beard cut", "Hair cut", "Beard wash" };
+        for (int i = 0; i < labels.Length; i++)
+        {
+            string type = ((TaskType)i).ToString();
+            var task = Build.Text(type + "Task", canvas, labels[i]).gameObject;
+            levelTask.allTask.Add(task);
+            levelTask.glowImagetask.Add(Build.Text(type + "Glow", task.transform, "current").gameObject);
+            levelTask.taskDoneSign.Add(Build.Text(type + "Done", task.transform, "done").gameObject);
+            foreach (var item in new[] { task, levelTask.glowImagetask[i], levelTask.taskDoneSign[i] }) item.SetActive(false);
+        }
+        Build.Button("Next", canvas, levelTask, "NextButtonOnClick");
+        Build.Button("Back", canvas, levelTask, "BackButtonOnClick");
         Build.Add<EventSystem>("EventSystem");
     }
     #endregion

@@ -32,6 +32,12 @@ public class LevelSelection : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // A level button is playable once its level is unlocked.
+        for (int i = 0; i < parentOfLevel.Count * 10; i++)
+        {
+            parentOfLevel[i / 10].transform.GetChild(i % 10).GetComponent<Button>().interactable = PlayerPrefs.GetInt(Utility.LEVEL_NUMBER + (i + 1), 0) == 1;
+        }
+        SetScissorAnim();
     }
 
     public void ShopButtonClicked()

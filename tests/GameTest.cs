@@ -27,6 +27,20 @@ public abstract class GameTest : IDisposable
         foreach (var command in commands) Game.Run(command);
     }
 
+    /// <summary>From the main menu to level selection.</summary>
+    protected static void OpenLevelSelection()
+    {
+        Run("wait 1", "click Play", "wait 1");
+    }
+
+    /// <summary>Unlocks the level and opens it from level selection (level 1 plays its intro first).</summary>
+    protected static void OpenLevel(int level)
+    {
+        PlayerPrefs.SetInt(Utility.LEVEL_NUMBER + level, 1);
+        OpenLevelSelection();
+        Run("click Level" + level, "wait 1");
+    }
+
     protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
     protected static GameObject Find(string name) { return GameObject.Find(name); }
