@@ -16,6 +16,7 @@ public static partial class Scenes
         SceneManager.Register(Utility.LEVEL_SELECTION, LevelSelection);
         SceneManager.Register(Utility.ANIMATION, Animation);
         SceneManager.Register(Utility.LEVEL_TASK, LevelTask);
+        RegisterGamePlay();
     }
 
     /// <summary>The 40 levels, as the main menu's LevelController holds them in its scene.</summary>

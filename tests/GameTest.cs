@@ -41,6 +41,22 @@ public abstract class GameTest : IDisposable
         Run("click Level" + level, "wait 1");
     }
 
+    /// <summary>Opens the level's first task: the intro sped up by a tap, then the game panel.</summary>
+    protected static void StartTask(int level)
+    {
+        OpenLevel(level);
+        if (level == 1) Run("wait 5");
+        Run("click Next", "wait 1", "tap 100 100", "wait 4");
+    }
+
+    /// <summary>Takes the shown tool at its rest and draws its blade down each column's x, then lets go.</summary>
+    protected static void Cut(params int[] columns)
+    {
+        Run("down 1460 340", "move 1460 640");
+        foreach (int x in columns) Run("move " + x + " 640", "move " + x + " 140", "move " + x + " 640");
+        Run("up");
+    }
+
     protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
     protected static GameObject Find(string name) { return GameObject.Find(name); }

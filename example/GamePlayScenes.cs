@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Cinemachine;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Tool = Utility.Tool;
+
+/// <summary>
+/// The gameplay scenes. The camera's pivot is at z -10 and looks along +z at the customer, 100 pixels
+/// to a world unit with the screen's centre on x 0 y 0, so a piece at world x y is at pixel
+/// (960 + 100x, 540 + 100y). The README gives the layout.
+/// </summary>
+public static partial class Scenes
+{
+    /// <summary>Where a tool rests, local to the pivot: world (5, -2, 0), pixel (1460, 340). Its blade
+    /// is one unit (100 pixels) above its grip.</summary>
+    static readonly Vector3 toolRest = new Vector3(5, -2, 10);
+    /// <summary>The beard's top left piece: pixel (810, 440); columns 100 pixels apart, rows 50.</summary>
+    static readonly Vector3 beardTopLeft = new Vector3(-1.5f, -1, 0);
+
+    static readonly Tool[] razors = { Tool.RAZOR_1, Tool.RAZOR_2, Tool.RAZOR_3 };
+    static readonly Tool[] beardTools = { Tool.RAZOR_1, Tool.RAZOR_2, Tool.RAZOR_3, Tool.TRIMMER_1, Tool.TRIMMER_2, Tool.TRIMMER_3, Tool.SCISSORFORBEARD };
+
+    /// <summary>The parts of a gameplay scene its variants fill in further.</summary>
+    sealed class Stage
+    {
+        public GameManager manager;
+        public GamePlay play;
+        public MonoBehaviour controller;
+        public Transform pivot, canvas, panel, toolButtons;
+        public GameObject face;
+        public readonly Dictionary<Tool, Button> buttons = new Dictionary<Tool, Button>();
+        public readonly Dictionary<Tool, Tools> tools = new Dictionary<Tool, Tools>();
+    }
+
+    static void RegisterGamePlay()
+    {
+        Resources.Register("Effects/BeardFall", () => Effect("BeardFall"));
+        Resources.Register("Effects/SmallBeardFall", () => Effect("SmallBeardFall"));
+        for (int face = 1; face <= 3; face++) Resources.Register("Material/Face " + face, new Material("Face " + face));
+        SceneManager.Register("BeardCut", () => BeardCut("Small_Beard", beardTools));
+        SceneManager.Register("LongBeardcutWithRazor", () => BeardCut("Medium_Beard", razors));
+        SceneManager.Register("LongBeardCutwithScissor", () => BeardCut("Medium_Beard", Tool.SCISSORFORBEARD));
+        SceneManager.Register("UpdateBeardCut1", () => BeardCut("Small_Beard", beardTools));
+        SceneManager.Register("UpdateBeardCut2", () => BeardCut("Medium_Beard", beardTools));
+        SceneManager.Register(Utility.TASK_COMPLETE, TaskComplete);
+    }
+
+    static GameObject Effect(string name)
+    {
+        var effect = Build.Add<ParticleSystem>(name).gameObject;
+        effect.AddComponent<DisableObject>();
+        return effect;
+    }
+
+    #region Shared parts
+    /// <summary>A grid of pieces from the top left, one unit between columns (or the gap given) and half
+    /// a unit between rows, named by column then row from the first number; each Large, with a collider.</summary>
+    static Transform Pieces(string name, Transform parent, Vector3 topLeft, string prefix, int first, string tag, int columns = 4, float gap = 1, bool colliders = true)
+    {
+        var root = Build.Node(name, parent).transform;
+        root.localPosition = topLeft;
+        for (int c = 0; c < columns; c++)
+            for (int r = 0; r < 3; r++)
+            {
+                var piece = Build.Add<MeshRenderer>(prefix + (first + c * 3 + r), root);
+                piece.transform.localPosition = new Vector3(c * gap, -0.5f * r, 0);
+                piece.material = new Material(tag == Tags.Hair ? "LongHair" : "LongBeard");
+                piece.gameObject.tag = tag;
+                piece.gameObject.AddComponent<Beard>().type = BeardType.Large;
+                if (colliders) piece.gameObject.AddComponent<SphereCollider>().radius = 0.2f;
+            }
+        return root;
+    }
+
+    /// <summary>What every gameplay scene holds. A LoadHair comes first, as GameManager's Start reads the
+    /// hair it loads; the scene's controller comes right after GameManager, whose Awake it relies on.</summary>
+    static Stage GameScene(Tool[] tools, bool loadsHair = false, Type controller = null)
+    {
+        var s = new Stage();
+        if (loadsHair) Build.Add<LoadHair>("HairLoader");
+        var manager = s.manager = Build.Add<GameManager>("GameManager");
+        if (controller != null) s.controller = (MonoBehaviour)Build.Node(controller.Name).AddComponent(controller);
+        Build.Add<PoolManager>("PoolManager");
+        manager.beardFallEffect = Resources.Load<GameObject>("Effects/BeardFall");
+        manager.smallBeardFallEffect = Resources.Load<GameObject>("Effects/SmallBeardFall");
+
+        CameraRig(out var pivot);
+        s.pivot = pivot.transform;
+        manager.cameraPosition = pivot;
+        pivot.AddComponent<RotateFace>();
+        var dolly = Build.Node("VirtualCamera");
+        manager.vCam = dolly.AddComponent<CinemachineVirtualCamera>();
+        dolly.AddComponent<CinemachineTrackedDolly>();
+        Customers(s);
+
+        var canvas = s.canvas = Build.Panel("GamePlayCanvas");
+        var play = s.play = canvas.gameObject.AddComponent<GamePlay>();
+        play.canvasScaler = canvas.gameObject.AddComponent<CanvasScaler>();
+        var panel = s.panel = Build.Panel("GamePlayPanel", canvas, false);
+        play.gamePlayPanel = panel.gameObject;
+        manager.totalCoinText = Build.Text("Coins", panel);
+        play.levelNoText = Build.Text("LevelNo", panel);
+        var timer = play.timeScript = Build.Add<Timer>("Timer", panel);
+        timer.timerText = timer.gameObject.AddComponent<Text>();
+        timer.timeUpAnim = timer.gameObject.AddComponent<Animator>();
+        timer.timeUpPanel = Build.Panel("TimeUpPanel", canvas, false).gameObject;
+        Build.Text("TimeUpText", timer.timeUpPanel.transform, "Time's up");
+        Build.Button("TimeUpDone", timer.timeUpPanel.transform, play, "CompleteTask");
+
+        var left = Build.Panel("LeftPanel", panel);
+        var task = Build.Button("TaskPanel", left, play, "TaskPanelClicked");
+        play.taskImage = Build.Image("TaskImage", task.transform);
+        play.taskPanel = task.gameObject.AddComponent<Animator>();
+        var relay = task.gameObject.AddComponent<TaskPanel>();
+        relay.gamePlayScript = play;
+        // The zoom clip ends with its event, TaskPanelAnimComplete.
+        play.taskPanel.AddClip("ZoomAmount", 0.5f, value => relay.TaskPanelAnimComplete());
+        play.taskPanelOverlay = Build.Panel("TaskPanelOverlay", canvas, false).gameObject;
+        var done = manager.doneButton = Build.Button("Done", panel, play, "CompleteTask");
+        var pause = Build.Button("Pause", panel, play, "PauseButtonClicked");
+        play.pausePanel = Build.Panel("PausePanel", canvas, false).gameObject;
+        Build.Button("Resume", play.pausePanel.transform, play, "ResumeButtonClicked");
+        Build.Button("Restart", play.pausePanel.transform, play, "RestartButtonClicked");
+        Build.Button("Menu", play.pausePanel.transform, play, "MenuButtonClicked");
+
+        // The tool list shows three buttons at a time; its arrows slide it one button.
+        var list = Build.Panel("ToolList", panel).gameObject.AddComponent<ScrollController>();
+        s.toolButtons = list.parent = Build.Panel("ToolButtons", list.transform);
+        play.toolParentInUI = list.parent;
+        list.noOfItems = Math.Max(1, tools.Length - 2);
+        list.gapBetweenChilds = 150;
+        list.scrollSpeed = 1500;
+        list.LeftArrow = Build.Button("ToolsLeft", panel, list, "ArrowButtonClicked", "Left");
+        list.rightArrow = Build.Button("ToolsRight", panel, list, "ArrowButtonClicked", "Right");
+        int slots = Enum.GetValues(typeof(Tool)).Length;
+        manager.allTools.AddRange(new GameObject[slots]);
+        manager.allPopUp.AddRange(new GameObject[slots]);
+        foreach (var tool in tools)
+        {
+            var button = s.buttons[tool] = Build.Button(tool.ToString(), s.toolButtons, null, null);
+            var details = button.gameObject.AddComponent<ToolDetails>();
+            details.toolName = tool;
+            details.lockObj = Build.Image("Lock", button.transform).gameObject;
+            button.onClick.AddPersistentListener(details, "OnClick");
+            manager.alltoolButton.Add(button);
+            manager.allTools[(int)tool] = ToolObject(s, tool);
+        }
+        manager.popUpParent = Build.Panel("PopUps", canvas, false);
+
+        Tutorial(s, task, left, new[] { done, pause, task });
+        Build.Add<EventSystem>("EventSystem");
+        return s;
+    }
+
+    static void Customers(Stage s)
+    {
+        var face = Build.Add<SkinnedMeshRenderer>("Face");
+        face.transform.position = new Vector3(0, 0, 1);
+        face.material = Resources.Load<Material>("Material/Face 1");
+        face.gameObject.AddComponent<Face>().eyeRederer = Build.Add<MeshRenderer>("Eyes", face.transform);
+        face.gameObject.AddComponent<EyeAnimation>();
+        s.face = face.gameObject;
+        var man = Build.Node("NewsPaperMan");
+        var manFace = Build.Add<SkinnedMeshRenderer>("NewsPaperManFace", man.transform).gameObject.AddComponent<NewsPaperManFace>();
+        manFace.eyeRederer = Build.Add<MeshRenderer>("NewsPaperManEyes", manFace.transform);
+        manFace.manNewspaper = man;
+        var cloth = Build.Add<Cloth>("Cloth");
+        cloth.mat = new Material("Cloth");
+        cloth.allcolor.AddRange(new[] { new Color(0.8f, 0.1f, 0.1f), new Color(0.1f, 0.5f, 0.8f), new Color(0.2f, 0.7f, 0.3f) });
+    }
+
+    /// <summary>A tool rests under the pivot: a grip with its body (the collider a press finds, tagged
+    /// Tools) and its blade (a trigger that reports what it touches) one unit above.</summary>
+    static GameObject ToolObject(Stage s, Tool tool)
+    {
+        var go = Build.Node(tool + "Tool", s.pivot, false);
+        var type = tool.ToString().StartsWith("RAZOR") ? typeof(Razor) : tool.ToString().StartsWith("TRIMMER") ? typeof(Trimmer) : typeof(ScissorForBeardCut);
+        var t = s.tools[tool] = (Tools)go.AddComponent(type);
+        t.defaultPos = toolRest;
+        var grip = Build.Node("Grip", go.transform);
+        var body = Build.Add<SphereCollider>("Body", grip.transform);
+        body.gameObject.tag = Tags.tools;
+        var blade = Build.Add<SphereCollider>("Blade", grip.transform);
+        blade.transform.localPosition = new Vector3(0, 1, 0);
+        blade.radius = 0.25f;
+        blade.isTrigger = true;
+        blade.gameObject.AddComponent<CollisionDetection>();
+        if (t is Razor razor) razor.face = s.face;
+        if (t is Trimmer trimmer) trimmer.mat = new Material("ShortBeard");
+        if (t is ScissorForBeardCut scissor)
+        {
+            scissor.anim = go.AddComponent<Animator>();
+            scissor.mat = new Material("ShortBeard");
+        }
+        return go;
+    }
+
+    /// <summary>The tutorial of levels 1 and 5, over the game panel.</summary>
+    static void Tutorial(Stage s, Button task, Transform left, Button[] others)
+    {
+        var panel = Build.Image("TutorialPanel", s.canvas, false);
+        s.play.tutorialPanel = panel.gameObject;
+        var tutorial = panel.gameObject.AddComponent<TutorialController>();
+        tutorial.tutorialText = Build.Text("TutorialText", panel.transform);
+        tutorial.handImage = Build.Image("Hand", panel.transform, false).gameObject;
+        tutorial.handAnimator = s.play.handAnimator = tutorial.handImage.AddComponent<Animator>();
+        // The hand's swipe demonstration ends with an event that moves the tutorial on.
+        tutorial.handAnimator.AddClip("tutorialStep", 3, value => { if ((int)value == 1) tutorial.TaskTutorials(); });
+        tutorial.leftPanel = left.gameObject;
+        tutorial.taskpanel = task.gameObject;
+        var first = s.buttons.Values.First().GetComponent<ToolDetails>();
+        tutorial.gamePalyButtons.AddRange(new[] { task.gameObject, Build.Button("TutorialTakeTool", panel.transform, first, "OnClick", null, false).gameObject, null, null,
+            Build.Image("TutorialArrows", panel.transform, false).gameObject, Build.Image("TutorialPickTool", panel.transform, false).gameObject });
+        tutorial.buttons.AddRange(s.buttons.Values.Concat(others));
+    }
+    #endregion
+
+    #region Beard cut
+    static void BeardCut(string beard, params Tool[] tools)
+    {
+        var s = GameScene(tools);
+        s.manager.beardParent = Pieces(beard, null, beardTopLeft, "", beard.StartsWith("Small") ? 1 : 0, Tags.Beard);
+    }
+    #endregion
+
+    #region Task complete
+    static void TaskComplete()
+    {
+        var canvas = Build.Panel("TaskCompleteCanvas");
+        var result = canvas.gameObject.AddComponent<TaskComplete>();
+        result.screenShotImage = Build.Image("ScreenShot", canvas);
+        result.taskDefaultFaceImage = Build.Image("DefaultFace", canvas);
+        result.defaultFace = Build.Sprites("BeardCutFace", "HairCutFace", "BeardWashFace");
+        result.taskImage = Build.Image("TaskImage", canvas);
+        result.levelNoText = Build.Text("LevelNo", canvas);
+        result.taskStatusText = Build.Text("TaskStatus", canvas);
+        result.totalCoinText = Build.Text("Coins", canvas);
+        result.accuracyImage = Build.Image("Accuracy", canvas);
+        result.accuracyText = Build.Text("AccuracyText", canvas);
+        result.timeTaken = Build.Text("TimeTaken", canvas);
+        result.coinEarnedObj = Build.Image("CoinEarned", canvas, false).gameObject;
+        result.coinEarned = Build.Text("CoinEarnedText", canvas);
+        result.coinearnedButtonText = Build.Text("CoinEarnedLabel", canvas, "Coin earned");
+        // The coin flies to the total (60, 40) in a second.
+        result.coinAnimation = Build.Image("CoinAnimation", canvas, false).transform;
+        result.coinAnimation.position = new Vector3(60 + result.speed, 40, 0);
+        result.coinlooseAnimation = Build.Image("CoinLooseAnimation", canvas, false).transform;
+        result.downPanel = Build.Panel("DownPanel", canvas).gameObject;
+        var down = result.downPanel.transform;
+        result.downPanelButtons.Add(Build.Button("Menu", down, result, "MenuButtonClicked"));
+        result.downPanelButtons.Add(Build.Button("Replay", down, result, "RePlayButtonClicked"));
+        result.downPanelButtons.Add(Build.Button("Next", down, result, "NextButtonClicked"));
+        result.downPanelButtons.Add(Build.Button("Shop", down, result, "ShopButtonClicked"));
+        result.nextButton = result.downPanelButtons[2].gameObject;
+        result.congratulationPanel = Build.Panel("CongratulationPanel", canvas, false).gameObject;
+        Build.Text("CongratulationText", result.congratulationPanel.transform, "All levels completed!");
+        Build.Button("OK", result.congratulationPanel.transform, result, "OkButtonClicked");
+        Build.Add<EventSystem>("EventSystem");
+    }
+    #endregion
+}
