@@ -21,8 +21,23 @@ public static partial class Scenes
     /// <summary>The beard's top left piece: pixel (810, 440); columns 100 pixels apart, rows 50.</summary>
     static readonly Vector3 beardTopLeft = new Vector3(-1.5f, -1, 0);
 
+    /// <summary>The hair's top left piece: pixel (810, 740), laid out as the beard.</summary>
+    static readonly Vector3 hairTopLeft = new Vector3(-1.5f, 2, 0);
+
     static readonly Tool[] razors = { Tool.RAZOR_1, Tool.RAZOR_2, Tool.RAZOR_3 };
     static readonly Tool[] beardTools = { Tool.RAZOR_1, Tool.RAZOR_2, Tool.RAZOR_3, Tool.TRIMMER_1, Tool.TRIMMER_2, Tool.TRIMMER_3, Tool.SCISSORFORBEARD };
+    static readonly Tool[] washTools = { Tool.SHOWER, Tool.TOWEL, Tool.PERFUME, Tool.SHAVING_LOTION };
+
+    /// <summary>The script each tool's object carries, unless the scene says otherwise.</summary>
+    static readonly Dictionary<Tool, Type> toolClasses = new Dictionary<Tool, Type>
+    {
+        [Tool.RAZOR_1] = typeof(Razor), [Tool.RAZOR_2] = typeof(Razor), [Tool.RAZOR_3] = typeof(Razor),
+        [Tool.TRIMMER_1] = typeof(Trimmer), [Tool.TRIMMER_2] = typeof(Trimmer), [Tool.TRIMMER_3] = typeof(Trimmer),
+        [Tool.SCISSOR] = typeof(Scissor), [Tool.SCISSORFORBEARD] = typeof(ScissorForBeardCut),
+        [Tool.COMB_1] = typeof(Comb), [Tool.COMB_2] = typeof(Comb), [Tool.COLORTOOL] = typeof(ColorBrush),
+        [Tool.SHOWER] = typeof(Shower), [Tool.TOWEL] = typeof(Towel), [Tool.PERFUME] = typeof(Perfume), [Tool.SHAVING_LOTION] = typeof(AfterShave_Lotion),
+        [Tool.HEMOSTATIC_PENCIL] = typeof(HemostaticPencil), [Tool.FOAM_BRUSH] = typeof(ShavingBrush),
+    };
 
     /// <summary>The parts of a gameplay scene its variants fill in further.</summary>
     sealed class Stage
@@ -30,6 +45,7 @@ public static partial class Scenes
         public GameManager manager;
         public GamePlay play;
         public MonoBehaviour controller;
+        public LoadHair loader;
         public Transform pivot, canvas, panel, toolButtons;
         public GameObject face;
         public readonly Dictionary<Tool, Button> buttons = new Dictionary<Tool, Button>();
@@ -46,6 +62,15 @@ public static partial class Scenes
         SceneManager.Register("LongBeardCutwithScissor", () => BeardCut("Medium_Beard", Tool.SCISSORFORBEARD));
         SceneManager.Register("UpdateBeardCut1", () => BeardCut("Small_Beard", beardTools));
         SceneManager.Register("UpdateBeardCut2", () => BeardCut("Medium_Beard", beardTools));
+        Resources.Register("Hair/HairOther", () => Pieces("HairOther", null, hairTopLeft, "Hair", 1, Tags.Hair).gameObject);
+        Resources.Register("Hair/HairTask2", () => Pieces("HairTask2", null, hairTopLeft, "Hair", 1, Tags.Hair).gameObject);
+        foreach (var style in new[] { "Small_Beard", "Medium_Beard" })
+            Resources.Register("BeardStylesWithoutCollider/" + style, () => BeardStyle(style));
+        SceneManager.Register("HairCut", HairCut);
+        foreach (var scene in new[] { "HairCutScissor", "UpdateHairCut4Scissor", "UpdateHairCut5Scissor" }) SceneManager.Register(scene, HairCutScissor);
+        foreach (var scene in new[] { "UpdateHairCut1", "UpdateHairCut2", "UpdateHairCut3" }) SceneManager.Register(scene, () => NewHairCut(Tool.SCISSOR, Tool.COLORTOOL));
+        SceneManager.Register("UpdateHairCut6Razor", () => NewHairCut(razors));
+        foreach (var scene in new[] { "BeardWash", "UpdateBeardWash", "UpdateBeardWash1" }) SceneManager.Register(scene, BeardWash);
         SceneManager.Register(Utility.TASK_COMPLETE, TaskComplete);
     }
 
@@ -78,10 +103,10 @@ public static partial class Scenes
 
     /// <summary>What every gameplay scene holds. A LoadHair comes first, as GameManager's Start reads the
     /// hair it loads; the scene's controller comes right after GameManager, whose Awake it relies on.</summary>
-    static Stage GameScene(Tool[] tools, bool loadsHair = false, Type controller = null)
+    static Stage GameScene(Tool[] tools, bool loadsHair = false, Type controller = null, Dictionary<Tool, Type> classes = null)
     {
         var s = new Stage();
-        if (loadsHair) Build.Add<LoadHair>("HairLoader");
+        if (loadsHair) s.loader = Build.Add<LoadHair>("HairLoader");
         var manager = s.manager = Build.Add<GameManager>("GameManager");
         if (controller != null) s.controller = (MonoBehaviour)Build.Node(controller.Name).AddComponent(controller);
         Build.Add<PoolManager>("PoolManager");
@@ -147,9 +172,10 @@ public static partial class Scenes
             details.lockObj = Build.Image("Lock", button.transform).gameObject;
             button.onClick.AddPersistentListener(details, "OnClick");
             manager.alltoolButton.Add(button);
-            manager.allTools[(int)tool] = ToolObject(s, tool);
+            manager.allTools[(int)tool] = ToolObject(s, tool, classes != null && classes.ContainsKey(tool) ? classes[tool] : toolClasses[tool]);
         }
         manager.popUpParent = Build.Panel("PopUps", canvas, false);
+        if (s.tools.TryGetValue(Tool.COLORTOOL, out var brush)) ColorPanel(s, (ColorBrush)brush);
 
         Tutorial(s, task, left, new[] { done, pause, task });
         Build.Add<EventSystem>("EventSystem");
@@ -175,10 +201,9 @@ public static partial class Scenes
 
     /// <summary>A tool rests under the pivot: a grip with its body (the collider a press finds, tagged
     /// Tools) and its blade (a trigger that reports what it touches) one unit above.</summary>
-    static GameObject ToolObject(Stage s, Tool tool)
+    static GameObject ToolObject(Stage s, Tool tool, Type type)
     {
         var go = Build.Node(tool + "Tool", s.pivot, false);
-        var type = tool.ToString().StartsWith("RAZOR") ? typeof(Razor) : tool.ToString().StartsWith("TRIMMER") ? typeof(Trimmer) : typeof(ScissorForBeardCut);
         var t = s.tools[tool] = (Tools)go.AddComponent(type);
         t.defaultPos = toolRest;
         var grip = Build.Node("Grip", go.transform);
@@ -189,14 +214,35 @@ public static partial class Scenes
         blade.radius = 0.25f;
         blade.isTrigger = true;
         blade.gameObject.AddComponent<CollisionDetection>();
+        var effect = go.AddComponent<ParticleSystem>();
         if (t is Razor razor) razor.face = s.face;
         if (t is Trimmer trimmer) trimmer.mat = new Material("ShortBeard");
-        if (t is ScissorForBeardCut scissor)
-        {
-            scissor.anim = go.AddComponent<Animator>();
-            scissor.mat = new Material("ShortBeard");
-        }
+        if (t is ScissorForBeardCut beardScissor) { beardScissor.anim = go.AddComponent<Animator>(); beardScissor.mat = new Material("ShortBeard"); }
+        if (t is Scissor scissor) scissor.anim = go.AddComponent<Animator>();
+        if (t is ScissorForNewHairCut hairScissor) hairScissor.anim = go.AddComponent<Animator>();
+        if (t is Shower shower) shower.effect = effect;
+        if (t is Perfume perfume) perfume.effect = effect;
+        if (t is AfterShave_Lotion lotion) lotion.effect = effect;
         return go;
+    }
+
+    /// <summary>The colour brush's panel: five colours, and two ways to close it.</summary>
+    static void ColorPanel(Stage s, ColorBrush brush)
+    {
+        var panel = s.play.colorChoosePanel = brush.colorChoosePanel = Build.Panel("ColorPanel", s.canvas, false).gameObject;
+        panel.AddComponent<Animator>();
+        s.buttons[Tool.COLORTOOL].onClick.AddPersistentListener(panel, "SetActive", true);
+        brush.colorportionOfTool = Build.Add<MeshRenderer>("ColorPortion", brush.transform).gameObject;
+        for (int i = 0; i <= 5; i++)
+        {
+            brush.lLongHMat.Add(new Material("HairLong" + i));
+            brush.lLongbMat.Add(new Material("BeardLong" + i));
+            brush.lShortbMat.Add(new Material("Short" + i));
+            if (i > 0) brush.colorbrush.Add(new Material("Brush" + i));
+            if (i > 0) Build.Button("Color" + i, panel.transform, brush, "ChooseColor", i);
+        }
+        Build.Button("CloseColors", panel.transform, s.play, "CloseColorPanel");
+        Build.Button("ColorsDone", panel.transform, brush, "CloseColorPanel");
     }
 
     /// <summary>The tutorial of levels 1 and 5, over the game panel.</summary>
@@ -224,6 +270,66 @@ public static partial class Scenes
     {
         var s = GameScene(tools);
         s.manager.beardParent = Pieces(beard, null, beardTopLeft, "", beard.StartsWith("Small") ? 1 : 0, Tags.Beard);
+    }
+    #endregion
+
+    #region Hair cut
+    /// <summary>LoadHair brings the hair by level; it is scored by its task file.</summary>
+    static void HairCut()
+    {
+        var s = GameScene(new[] { Tool.TRIMMER_1, Tool.TRIMMER_2, Tool.TRIMMER_3, Tool.SCISSOR }, loadsHair: true);
+        s.loader.pathForTask2 = "Hair/HairTask2";
+        s.loader.pathForOtherTask = "Hair/HairOther";
+    }
+
+    /// <summary>The scissor cuts the short hair at the sides; past 90% the comb comes for the top.</summary>
+    static void HairCutScissor()
+    {
+        var s = GameScene(new[] { Tool.SCISSOR, Tool.COMB_1 }, controller: typeof(HairToolController));
+        var hair = (HairToolController)s.controller;
+        hair.uiTools.AddRange(new[] { s.buttons[Tool.SCISSOR].gameObject, s.buttons[Tool.COMB_1].gameObject });
+        hair.allShortHairParent = Pieces("ShortHair", null, new Vector3(-1.5f, 1, 0), "ShortHair", 1, Tags.Hair, 2, 3).gameObject;
+        hair.taskAnimator = hair.gameObject.AddComponent<Animator>();
+        foreach (var piece in Pieces("CombedHair", null, new Vector3(-0.5f, 2, 0), "CombedHair", 1, Tags.Hair, 2).GetComponentsInChildren<MeshRenderer>())
+            piece.enabled = false;
+    }
+
+    /// <summary>The hair stands in the scene; a short beard on the chin takes the colour brush too.</summary>
+    static void NewHairCut(params Tool[] tools)
+    {
+        var s = GameScene(tools, classes: new Dictionary<Tool, Type> { [Tool.SCISSOR] = typeof(ScissorForNewHairCut) });
+        s.manager.beardParent = Pieces("Hair", null, hairTopLeft, "Hair", 1, Tags.Hair);
+        foreach (var piece in Pieces("Chin", null, new Vector3(0, -1.5f, 0), "Chin", 1, Tags.Beard, 1).GetComponentsInChildren<Beard>())
+            piece.type = BeardType.Small;
+    }
+    #endregion
+
+    #region Beard wash
+    /// <summary>Below level 26 the beard kept by the level's beard cut comes back, without colliders.</summary>
+    static GameObject BeardStyle(string name)
+    {
+        var style = Pieces(name, null, beardTopLeft, "", name.StartsWith("Small") ? 1 : 0, Tags.Beard, colliders: false);
+        foreach (Transform piece in style) piece.gameObject.SetActive(false);
+        return style.gameObject;
+    }
+
+    /// <summary>The wash tools come one at a time over the water drops, two columns at pixels 910 and
+    /// 1010 by three rows.</summary>
+    static void BeardWash()
+    {
+        var s = GameScene(washTools, controller: typeof(ToolController));
+        var wash = (ToolController)s.controller;
+        foreach (var tool in washTools)
+        {
+            wash.uiTools.Add(s.buttons[tool].gameObject);
+            s.buttons[tool].gameObject.SetActive(false);
+        }
+        var drops = Pieces("WaterDrops", null, new Vector3(-0.5f, -1, 0), "Drop", 1, "Untagged", 2);
+        foreach (var drop in drops.GetComponentsInChildren<MeshRenderer>()) drop.enabled = false;
+        wash.allbeardparent = drops.gameObject;
+        wash.taskAnimator = wash.gameObject.AddComponent<Animator>();
+        wash.smallBeardMat = new Material("SmallBeard");
+        wash.mediumBeardMat = new Material("MediumBeard");
     }
     #endregion
 

@@ -63,7 +63,7 @@ public class BeardCutTests : GameTest
         var pool = Find("PoolManager").transform.Find("BeardFallPool");
         Assert.Equal(7, pool.childCount);
         Assert.Equal(3, Object.FindObjectsOfType<DisableObject>().Count(e => e.transform.parent == null));
-        Run("wait 10");
+        Run("wait 9");
         Assert.Equal(10, pool.childCount);
         Assert.Equal(new Vector3(5, -2, 10), Find("RAZOR_1Tool").transform.localPosition);
     }
@@ -74,7 +74,7 @@ public class BeardCutTests : GameTest
         StartTask(26);
         Run("click TRIMMER_1");
         Cut(1010);
-        Run("wait 1.5", "click SCISSORFORBEARD");
+        Run("click SCISSORFORBEARD");
         Cut(1110);
         foreach (var name in new[] { "7", "8", "9", "10", "11", "12" })
         {
@@ -240,7 +240,7 @@ public class BeardCutTests : GameTest
         Assert.True(Find("RAZOR_1Tool"));
         Cut(1110);
         Assert.Equal("Double Tap On The Razor To Flip", text.text);
-        Run("wait 1.5", "tap 1460 340", "tap 1460 340");
+        Run("tap 1460 340", "tap 1460 340");
         Assert.Equal("", text.text);
         Run("wait 6");
         Assert.Equal("Finish Your Task Before Time's Up", text.text);

@@ -49,12 +49,22 @@ public abstract class GameTest : IDisposable
         Run("click Next", "wait 1", "tap 100 100", "wait 4");
     }
 
-    /// <summary>Takes the shown tool at its rest and draws its blade down each column's x, then lets go.</summary>
-    protected static void Cut(params int[] columns)
+    /// <summary>Takes the shown tool at its rest and draws its blade down the beard's columns at these x.</summary>
+    protected static void Cut(params int[] columns) { Stroke(640, 140, columns); }
+
+    /// <summary>Takes the shown tool at its rest and moves the pointer down each column's x from the top y
+    /// to the bottom y (its blade 100 pixels higher), then lets go and waits for it to go back.</summary>
+    protected static void Stroke(int top, int bottom, params int[] columns)
     {
-        Run("down 1460 340", "move 1460 640");
-        foreach (int x in columns) Run("move " + x + " 640", "move " + x + " 140", "move " + x + " 640");
-        Run("up");
+        Run("down 1460 340", "move 1460 " + top);
+        foreach (int x in columns) Run("move " + x + " " + top, "move " + x + " " + bottom, "move " + x + " " + top);
+        Run("up", "wait 1.5");
+    }
+
+    /// <summary>From Task Complete through the task list to the level's next task.</summary>
+    protected static void NextTask()
+    {
+        Run("click Next", "wait 1", "click Next", "wait 1", "tap 100 100", "wait 4");
     }
 
     protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
