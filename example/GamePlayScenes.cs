@@ -28,6 +28,13 @@ public static partial class Scenes
     static readonly Tool[] beardTools = { Tool.RAZOR_1, Tool.RAZOR_2, Tool.RAZOR_3, Tool.TRIMMER_1, Tool.TRIMMER_2, Tool.TRIMMER_3, Tool.SCISSORFORBEARD };
     static readonly Tool[] washTools = { Tool.SHOWER, Tool.TOWEL, Tool.PERFUME, Tool.SHAVING_LOTION };
 
+    /// <summary>The tools GameManager does not mark owned, with their price in coins.</summary>
+    static readonly Dictionary<Tool, int> prices = new Dictionary<Tool, int>
+    {
+        [Tool.RAZOR_2] = 100, [Tool.RAZOR_3] = 200, [Tool.TRIMMER_2] = 100, [Tool.TRIMMER_3] = 200,
+        [Tool.SCISSOR] = 150, [Tool.TOWEL] = 100, [Tool.PERFUME] = 150,
+    };
+
     /// <summary>The script each tool's object carries, unless the scene says otherwise.</summary>
     static readonly Dictionary<Tool, Type> toolClasses = new Dictionary<Tool, Type>
     {
@@ -56,6 +63,7 @@ public static partial class Scenes
     {
         Resources.Register("Effects/BeardFall", () => Effect("BeardFall"));
         Resources.Register("Effects/SmallBeardFall", () => Effect("SmallBeardFall"));
+        foreach (var tool in prices.Keys) Resources.Register("PopUps/" + tool, () => PopUp(tool));
         for (int face = 1; face <= 3; face++) Resources.Register("Material/Face " + face, new Material("Face " + face));
         SceneManager.Register("BeardCut", () => BeardCut("Small_Beard", beardTools));
         SceneManager.Register("LongBeardcutWithRazor", () => BeardCut("Medium_Beard", razors));
@@ -96,6 +104,7 @@ public static partial class Scenes
                 piece.material = new Material(tag == Tags.Hair ? "LongHair" : "LongBeard");
                 piece.gameObject.tag = tag;
                 piece.gameObject.AddComponent<Beard>().type = BeardType.Large;
+                piece.gameObject.AddComponent<Hair>().type = BeardType.Large;
                 if (colliders) piece.gameObject.AddComponent<SphereCollider>().radius = 0.2f;
             }
         return root;
@@ -172,6 +181,7 @@ public static partial class Scenes
             details.lockObj = Build.Image("Lock", button.transform).gameObject;
             button.onClick.AddPersistentListener(details, "OnClick");
             manager.alltoolButton.Add(button);
+            if (prices.ContainsKey(tool)) manager.allPopUp[(int)tool] = Resources.Load<GameObject>("PopUps/" + tool);
             manager.allTools[(int)tool] = ToolObject(s, tool, classes != null && classes.ContainsKey(tool) ? classes[tool] : toolClasses[tool]);
         }
         manager.popUpParent = Build.Panel("PopUps", canvas, false);
@@ -245,6 +255,20 @@ public static partial class Scenes
         Build.Button("ColorsDone", panel.transform, brush, "CloseColorPanel");
     }
 
+    /// <summary>The popup that sells a tool: Buy, Close, the shop, and the panel shown when the coins
+    /// are short.</summary>
+    static GameObject PopUp(Tool tool)
+    {
+        var item = ShopItem(tool + "PopUp", null, tool.ToString(), prices[tool], true);
+        Build.Button("Close", item.transform, item, "CloseButtonClicked");
+        Build.Button("ShopButton", item.transform, item, "ShopButtonClickedFromGamePlay");
+        var notEnough = Build.Panel("NotEnoughCoin", item.transform, false);
+        item.notEnoughCoinPanel = notEnough.gameObject;
+        Build.Text("NotEnoughText", notEnough, "Not enough coins");
+        Build.Button("Shop", notEnough, notEnough.gameObject.AddComponent<NotEnoughCoin>(), "ShopButtonClicked");
+        return item.gameObject;
+    }
+
     /// <summary>The tutorial of levels 1 and 5, over the game panel.</summary>
     static void Tutorial(Stage s, Button task, Transform left, Button[] others)
     {
@@ -270,6 +294,11 @@ public static partial class Scenes
     {
         var s = GameScene(tools);
         s.manager.beardParent = Pieces(beard, null, beardTopLeft, "", beard.StartsWith("Small") ? 1 : 0, Tags.Beard);
+        // The authoring helpers the beard was made with: they write its task file and restyle it.
+        var writer = s.manager.beardParent.gameObject.AddComponent<GenerateTextFile>();
+        writer.fileName = beard + ".txt";
+        writer.smallBeard = new Material("ShortBeard");
+        s.manager.beardParent.gameObject.AddComponent<RenameObject>();
     }
     #endregion
 

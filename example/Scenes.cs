@@ -16,6 +16,7 @@ public static partial class Scenes
         SceneManager.Register(Utility.LEVEL_SELECTION, LevelSelection);
         SceneManager.Register(Utility.ANIMATION, Animation);
         SceneManager.Register(Utility.LEVEL_TASK, LevelTask);
+        SceneManager.Register(Utility.SHOP, Shop);
         RegisterGamePlay();
     }
 
@@ -88,6 +89,14 @@ public static partial class Scenes
         Build.Button("Yes", menu.quitCanvas.transform, menu, "YesButtonClicked");
         Build.Button("No", menu.quitCanvas.transform, menu, "NoButtonClicked");
         menu.eventSystem = Build.Add<EventSystem>("EventSystem", null, false).gameObject;
+
+        var rate = Build.Add<RateApp>("RateApp");
+        rate.goldenstarSprite = new Sprite("GoldenStar");
+        rate.ratePanel = menu.ratePanel = Build.Panel("RatePanel", rate.transform, false).gameObject;
+        for (int star = 1; star <= 5; star++) rate.ratebuttons.Add(Build.Button("Star" + star, rate.ratePanel.transform, rate, "RateStarOnclick", star));
+        rate.sendMailPanel = Build.Panel("MailPanel", rate.transform, false).gameObject;
+        rate.inputfieldMail = Build.Text("MailText", rate.sendMailPanel.transform);
+        Build.Button("Send", rate.sendMailPanel.transform, rate, "SendButtonOnclick");
     }
     #endregion
 
@@ -125,6 +134,38 @@ public static partial class Scenes
         }
         selection.scissorImage = Build.Image("Scissor", canvas).gameObject;
         Build.Add<EventSystem>("EventSystem");
+    }
+    #endregion
+
+    #region Shop
+    static void Shop()
+    {
+        var canvas = Build.Panel("ShopCanvas");
+        var shop = canvas.gameObject.AddComponent<ShopController>();
+        shop.totalCoinText = Build.Text("Coins", canvas);
+        shop.overlay = Build.Panel("Overlay", canvas, false).gameObject;
+        shop.nointerconnectionpanelGameobject = Build.Panel("NoConnection", canvas, false).gameObject;
+        Build.Text("NoConnectionText", shop.nointerconnectionpanelGameobject.transform, "No internet connection");
+        string[] packs = { Utility.COIN_PACK_1, Utility.COIN_PACK_2, Utility.COIN_PACK_3 };
+        int[] coins = { 200, 500, 1000 };
+        for (int i = 0; i < packs.Length; i++) ShopItem("Coin_pack_" + (i + 1), canvas, packs[i], coins[i], false);
+        ShopItem("WatchVideo", canvas, "WatchVideo", 50, false);
+        Build.Button("Back", canvas, shop, "BackButtonClicked");
+        Build.Add<EventSystem>("EventSystem");
+    }
+
+    /// <summary>An item for sale with its Buy button: a coin pack in the shop (its price shown), or a tool
+    /// bought with coins.</summary>
+    static ShopItem ShopItem(string name, Transform parent, string itemName, int coins, bool withCoins)
+    {
+        var item = Build.Panel(name, parent).gameObject.AddComponent<ShopItem>();
+        item.itemName = itemName;
+        item.coinAmount = coins;
+        item.buyUsingCoin = withCoins;
+        item.coinText = Build.Text(name + "Coins", item.transform);
+        if (!withCoins) item.currencyText = Build.Text(name + "Price", item.transform);
+        Build.Button("Buy", item.transform, item, "Buy");
+        return item;
     }
     #endregion
 

@@ -100,9 +100,9 @@ public class AdMob : MonoBehaviour
 
     public void HandleAdOpened(object sender, EventArgs args)
     {
-        // Audio is touched only when the stored "Volume" preference is 1, so a player who muted
+        // Audio is touched only when the game's sound switch (Utility.Sound) is on, so a player who muted
         // the game stays muted after the ad.
-        if (PlayerPrefs.GetInt("Volume") == 1)
+        if (PlayerPrefs.GetInt(Utility.Sound) == 1)
         {
             AudioListener.volume = 0;
         }
@@ -110,7 +110,7 @@ public class AdMob : MonoBehaviour
 
     void HandleAdClosing(object sender, EventArgs args)
     {
-        if (PlayerPrefs.GetInt("Volume") == 1)
+        if (PlayerPrefs.GetInt(Utility.Sound) == 1)
         {
             AudioListener.volume = 1;
         }
@@ -165,14 +165,14 @@ public class AdMob : MonoBehaviour
     /// </summary>
     public void HandleInterstitialOpened(object sender, EventArgs args)
     {
-        if (PlayerPrefs.GetInt("Volume") == 1)
+        if (PlayerPrefs.GetInt(Utility.Sound) == 1)
         {
             AudioListener.volume = 0;
         }
     }
     void HandleInterstitialClosing(object sender, EventArgs args)
     {
-        if (PlayerPrefs.GetInt("Volume") == 1)
+        if (PlayerPrefs.GetInt(Utility.Sound) == 1)
         {
             AudioListener.volume = 1;
         }

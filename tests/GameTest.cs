@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,9 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        // A new process would start without the store UnityInApp keeps in static fields.
+        foreach (var field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(UnityInApp).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Engine.Reset();
         Engine.output = screen;
         Engine.log = TextWriter.Null;
