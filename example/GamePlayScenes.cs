@@ -28,6 +28,11 @@ public static partial class Scenes
     static readonly Tool[] beardTools = { Tool.RAZOR_1, Tool.RAZOR_2, Tool.RAZOR_3, Tool.TRIMMER_1, Tool.TRIMMER_2, Tool.TRIMMER_3, Tool.SCISSORFORBEARD };
     static readonly Tool[] washTools = { Tool.SHOWER, Tool.TOWEL, Tool.PERFUME, Tool.SHAVING_LOTION };
 
+    /// <summary>Free mode's tools; the first nine are FreeBarberModeController's alluiButtons, the last two
+    /// its hair tool controller's.</summary>
+    static readonly Tool[] freeTools = { Tool.FOAM_BRUSH, Tool.RAZOR_1, Tool.HEMOSTATIC_PENCIL, Tool.TRIMMER_1, Tool.COLORTOOL,
+        Tool.RAZOR_2, Tool.RAZOR_3, Tool.TRIMMER_2, Tool.SCISSORFORBEARD, Tool.SCISSOR, Tool.COMB_1 };
+
     /// <summary>The tools GameManager does not mark owned, with their price in coins.</summary>
     static readonly Dictionary<Tool, int> prices = new Dictionary<Tool, int>
     {
@@ -80,6 +85,10 @@ public static partial class Scenes
         SceneManager.Register("UpdateHairCut6Razor", () => NewHairCut(razors));
         foreach (var scene in new[] { "BeardWash", "UpdateBeardWash", "UpdateBeardWash1" }) SceneManager.Register(scene, BeardWash);
         SceneManager.Register(Utility.TASK_COMPLETE, TaskComplete);
+        foreach (var customer in new[] { "BeardCutLoad", "BeardCutWidRazor", "BeardCutWidScissor", "HairCut", "HairCutScissor" })
+            Resources.Register("FreeMode/" + customer, () => FreeCustomer(customer));
+        SceneManager.Register(Utility.FREE_MODE, FreeMode);
+        SceneManager.Register(Utility.WELLDONE_SCENE, WellDone);
     }
 
     static GameObject Effect(string name)
@@ -108,6 +117,12 @@ public static partial class Scenes
                 if (colliders) piece.gameObject.AddComponent<SphereCollider>().radius = 0.2f;
             }
         return root;
+    }
+
+    static Transform Hidden(Transform pieces)
+    {
+        foreach (var piece in pieces.GetComponentsInChildren<MeshRenderer>()) piece.enabled = false;
+        return pieces;
     }
 
     /// <summary>What every gameplay scene holds. A LoadHair comes first, as GameManager's Start reads the
@@ -230,6 +245,12 @@ public static partial class Scenes
         if (t is ScissorForBeardCut beardScissor) { beardScissor.anim = go.AddComponent<Animator>(); beardScissor.mat = new Material("ShortBeard"); }
         if (t is Scissor scissor) scissor.anim = go.AddComponent<Animator>();
         if (t is ScissorForNewHairCut hairScissor) hairScissor.anim = go.AddComponent<Animator>();
+        if (t is TrimmerFreeMode freeTrimmer)
+        {
+            freeTrimmer.mat = new Material("ShortBeard");
+            for (int i = 1; i <= 5; i++) freeTrimmer.lMat.Add(new Material("ShortColor" + i));
+        }
+        if (t is ShavingBrush brush) brush.whitemat = new Material("Foam");
         if (t is Shower shower) shower.effect = effect;
         if (t is Perfume perfume) perfume.effect = effect;
         if (t is AfterShave_Lotion lotion) lotion.effect = effect;
@@ -319,8 +340,7 @@ public static partial class Scenes
         hair.uiTools.AddRange(new[] { s.buttons[Tool.SCISSOR].gameObject, s.buttons[Tool.COMB_1].gameObject });
         hair.allShortHairParent = Pieces("ShortHair", null, new Vector3(-1.5f, 1, 0), "ShortHair", 1, Tags.Hair, 2, 3).gameObject;
         hair.taskAnimator = hair.gameObject.AddComponent<Animator>();
-        foreach (var piece in Pieces("CombedHair", null, new Vector3(-0.5f, 2, 0), "CombedHair", 1, Tags.Hair, 2).GetComponentsInChildren<MeshRenderer>())
-            piece.enabled = false;
+        Hidden(Pieces("CombedHair", null, new Vector3(-0.5f, 2, 0), "CombedHair", 1, Tags.Hair, 2));
     }
 
     /// <summary>The hair stands in the scene; a short beard on the chin takes the colour brush too.</summary>
@@ -353,12 +373,70 @@ public static partial class Scenes
             wash.uiTools.Add(s.buttons[tool].gameObject);
             s.buttons[tool].gameObject.SetActive(false);
         }
-        var drops = Pieces("WaterDrops", null, new Vector3(-0.5f, -1, 0), "Drop", 1, "Untagged", 2);
-        foreach (var drop in drops.GetComponentsInChildren<MeshRenderer>()) drop.enabled = false;
-        wash.allbeardparent = drops.gameObject;
+        wash.allbeardparent = Hidden(Pieces("WaterDrops", null, new Vector3(-0.5f, -1, 0), "Drop", 1, "Untagged", 2)).gameObject;
         wash.taskAnimator = wash.gameObject.AddComponent<Animator>();
         wash.smallBeardMat = new Material("SmallBeard");
         wash.mediumBeardMat = new Material("MediumBeard");
+    }
+    #endregion
+
+    #region Free mode
+    /// <summary>A free-mode customer, laid out as GenaratePrefab reads it: foam and scratches over the
+    /// beard's places, hidden until a tool shows them, and its beard or hair.</summary>
+    static GameObject FreeCustomer(string name)
+    {
+        var root = Build.Node(name).transform;
+        var skin = Build.Node("Skin", root).transform;
+        Hidden(Pieces("Foam", root, beardTopLeft, "Foam", 1, Tags.Foam));
+        Hidden(Pieces("Scratches", root, beardTopLeft, "Scratch", 1, Tags.Scratch));
+        if (name == "BeardCutLoad")
+        {
+            skin.name = "Head";
+            Build.Node("Skin", skin);
+            Pieces("Beard", skin, beardTopLeft, "", 1, Tags.Beard);
+        }
+        else if (name.StartsWith("BeardCutWid")) Pieces("Beard", root, beardTopLeft, "", 1, Tags.Beard);
+        else if (name == "HairCutScissor")
+        {
+            Hidden(Pieces("CombedHair", root, new Vector3(-0.5f, 2, 0), "CombedHair", 1, Tags.Hair, 2));
+            Pieces("ShortHair", root, new Vector3(-1.5f, 1, 0), "ShortHair", 1, Tags.Hair, 2, 3);
+        }
+        return root.gameObject;
+    }
+
+    static void FreeMode()
+    {
+        var s = GameScene(freeTools, controller: typeof(FreeBarberModeController), classes: new Dictionary<Tool, Type> { [Tool.TRIMMER_1] = typeof(TrimmerFreeMode) });
+        var free = (FreeBarberModeController)s.controller;
+        free.BeardCutLoad = "FreeMode/BeardCutLoad";
+        free.beardCutWidRazor = "FreeMode/BeardCutWidRazor";
+        free.beardCutWidScissor = "FreeMode/BeardCutWidScissor";
+        free.hairCut = "FreeMode/HairCut";
+        free.hairCutScissor = "FreeMode/HairCutScissor";
+        free.pathForTask1 = "Hair/HairOther";
+        free.pathForTask2 = "Hair/HairTask2";
+        foreach (var tool in freeTools)
+        {
+            var button = s.buttons[tool].gameObject;
+            button.SetActive(false);
+            (tool == Tool.SCISSOR || tool == Tool.COMB_1 ? free.uibuttonsForhairToolController : free.alluiButtons).Add(button);
+        }
+        free.viewport = s.toolButtons.parent.gameObject;
+        free.Camera = s.pivot.gameObject;
+        s.play.tutorialFreeModePanel = Build.Panel("TutorialFreeModePanel", s.canvas, false).gameObject;
+        s.play.tutorialFreeModePanel.AddComponent<TutorialFreeMode>();
+        Build.Text("TutorialFreeModeText", s.play.tutorialFreeModePanel.transform, "Slide the tools to find the one you want");
+        Build.Button("Submit", s.panel, free, "SubmitFreeMode");
+        Build.Button("FreeRestart", s.panel, free, "RestartFreeMode");
+        Build.Button("FreeMenu", s.panel, free, "MenuFreeMode");
+    }
+
+    static void WellDone()
+    {
+        var canvas = Build.Panel("WellDoneCanvas");
+        canvas.gameObject.AddComponent<WellDoneScene>();
+        Build.Text("WellDoneText", canvas, "Well done!");
+        Build.Add<EventSystem>("EventSystem");
     }
     #endregion
 

@@ -73,6 +73,7 @@ public static partial class Scenes
         var menu = canvas.gameObject.AddComponent<MainMenu>();
         menu.titleArt = Build.Image("TitleArt", canvas, false).gameObject;
         Build.Button("Play", canvas, menu, "PlayButtonClicked");
+        Build.Button("FreeMode", canvas, menu, "FreeModeButtonClicked");
         Build.Button("Settings", canvas, menu, "SettingButtonClicked");
         var settings = Build.Panel("SettingsPanel", canvas);
         menu.anim = settings.gameObject.AddComponent<Animator>();

@@ -29,7 +29,10 @@ public static FreeBarberModeController instance;
 
     void Awake()
     {
-
+        LevelController.instance.freemode = true;
+        // A restart keeps the customer it was given; otherwise one of the five is drawn.
+        randomSelectonOfTypeTask = PlayerPrefs.GetInt(Utility.IsRestartFreeMode, 0) == 1 ? PlayerPrefs.GetInt(Utility.FREEMODE_RANDOMNUMBER) : UnityEngine.Random.Range(1, 6);
+        GenaratePrefab();
     }
     int randomSelectonOfTypeTask;
     public void GenaratePrefab()

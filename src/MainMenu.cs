@@ -103,6 +103,18 @@ public class MainMenu : MonoBehaviour
     }
 
     /// <summary>
+    /// Free mode plays on the last unlocked level, whose objective and first task its scripts read.
+    /// </summary>
+    public void FreeModeButtonClicked()
+    {
+        SoundController.instance.ButtonClickAudio();
+        LevelController.instance.taskCounter = 0;
+        LevelController.instance.currentLevelObjective = LevelController.DeepCopy<LevelObjective>(LevelController.instance.allLevelObjective[PlayerPrefs.GetInt(Utility.LAST_UNLOCKED_LEVEL, 1) - 1]);
+        LevelController.instance.currentTask = LevelController.instance.currentLevelObjective.allTask[0];
+        SceneManagement.instance.LoadScene(Utility.FREE_MODE);
+    }
+
+    /// <summary>
     /// 购物按钮
     /// </summary>
     public void ShopButtonClicked()
