@@ -46,7 +46,7 @@ public static partial class Scenes
         [Tool.RAZOR_1] = typeof(Razor), [Tool.RAZOR_2] = typeof(Razor), [Tool.RAZOR_3] = typeof(Razor),
         [Tool.TRIMMER_1] = typeof(Trimmer), [Tool.TRIMMER_2] = typeof(Trimmer), [Tool.TRIMMER_3] = typeof(Trimmer),
         [Tool.SCISSOR] = typeof(Scissor), [Tool.SCISSORFORBEARD] = typeof(ScissorForBeardCut),
-        [Tool.COMB_1] = typeof(Comb), [Tool.COMB_2] = typeof(Comb), [Tool.COLORTOOL] = typeof(ColorBrush),
+        [Tool.COMB_1] = typeof(Comb), [Tool.COLORTOOL] = typeof(ColorBrush),
         [Tool.SHOWER] = typeof(Shower), [Tool.TOWEL] = typeof(Towel), [Tool.PERFUME] = typeof(Perfume), [Tool.SHAVING_LOTION] = typeof(AfterShave_Lotion),
         [Tool.HEMOSTATIC_PENCIL] = typeof(HemostaticPencil), [Tool.FOAM_BRUSH] = typeof(ShavingBrush),
     };

@@ -7,7 +7,7 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdSize
     {
@@ -94,7 +94,7 @@ namespace AudienceNetwork
 {
     using UnityEngine;
 
-    public enum AdSize { BANNER_HEIGHT_50, BANNER_HEIGHT_90, RECTANGLE_HEIGHT_250 }
+    public enum AdSize { BANNER_HEIGHT_50 }
 
     public delegate void FBAdViewBridgeCallback();
     public delegate void FBAdViewBridgeErrorCallback(string error);
@@ -137,10 +137,9 @@ namespace AdinCube
     public static class Banner
     {
         public enum Size { Standard }
-        public enum Position { Top, Bottom }
+        public enum Position { Bottom }
 
-        public static bool shown { get; private set; }
-        public static void Show(Size size, Position position) { shown = true; }
+        public static void Show(Size size, Position position) { }
     }
 
     public static class Interstitial

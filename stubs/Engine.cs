@@ -83,7 +83,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs the action once the given scaled seconds have passed, at the earliest next frame.</summary>
-        public static void After(float seconds, Action action)
+        internal static void After(float seconds, Action action)
         {
             timers.Add(new Timer { due = Time.now + seconds, frame = frameCount, action = action });
         }
@@ -260,21 +260,21 @@ namespace UnityEngine
                 if (parent != null) parent.children.RemoveAll(t => ReferenceEquals(t, go.transform));
                 foreach (var g in Tree(go).ToArray())
                 {
-                    g.destroyed = true;
                     objects.Remove(g);
+                    g.destroyed = true;
                     foreach (var c in g.components)
                     {
-                        c.destroyed = true;
                         components.Remove(c);
+                        c.destroyed = true;
                     }
                 }
             }
             else if (obj is Component c)
             {
                 if (c is Behaviour b) Sleep(b);
-                c.destroyed = true;
                 c.owner.components.Remove(c);
                 components.Remove(c);
+                c.destroyed = true;
             }
             else obj.destroyed = true;
         }
@@ -336,7 +336,7 @@ namespace UnityEngine
         }
 
         /// <summary>Builds an asset (a prefab): its objects belong to no scene and get no messages.</summary>
-        public static T BuildAsset<T>(Func<T> builder)
+        internal static T BuildAsset<T>(Func<T> builder)
         {
             assetMode++;
             building++;
@@ -529,10 +529,7 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !predicate(); } }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public static class Debug
     {

@@ -101,7 +101,6 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor { get; set; }
         public Color disabledColor { get; set; }
     }
 
