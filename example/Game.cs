@@ -38,6 +38,15 @@ public static class Game
     {
         var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
+        try { Command(words); }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        {
+            Engine.output.WriteLine("cannot read: " + line);
+        }
+    }
+
+    static void Command(string[] words)
+    {
         float Number(int i) { return float.Parse(words[i], CultureInfo.InvariantCulture); }
         switch (words[0])
         {
