@@ -5,15 +5,21 @@ using UnityEngine;
 /// </summary>
 public class TutorialFreeMode : MonoBehaviour
 {
+    #region Public Variables
     public static TutorialFreeMode instance;
+    #endregion
 
+    #region Callbacks
     void Awake()
     {
         instance = this;
     }
+    #endregion
 
+    #region Public Methods
     public void CloseTutorailpanel()
     {
         gameObject.SetActive(false);
     }
+    #endregion
 }
