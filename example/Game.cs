@@ -112,7 +112,7 @@ public static class Game
     {
         var scenes = Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name);
         Engine.output.WriteLine("scenes: " + string.Join(", ", scenes));
-        foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>()) Engine.output.WriteLine("Text " + text.name + ": " + text.text);
+        foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>()) Engine.output.WriteLine(text.name + ": " + text.text);
         foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>())
         {
             var sprite = button.image != null && button.image.sprite != null ? button.image.sprite.name : "";
