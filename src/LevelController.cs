@@ -57,7 +57,7 @@ public class LevelController : MonoBehaviour {
         // the next level number.
         if(currentLevelObjective.allTask.Count == (taskCounter + 1)){   //if level had completed its all tasks
             PlayerPrefs.SetInt(LEVEL_NUMBER + (instance.currentLevelObjective.levelNumber + 1) , 1);
-            if(instance.currentLevelObjective.levelNumber + 1 > PlayerPrefs.GetInt(LAST_UNLOCKED_LEVEL)){
+            if(instance.currentLevelObjective.levelNumber + 1 > PlayerPrefs.GetInt(LAST_UNLOCKED_LEVEL) && instance.currentLevelObjective.levelNumber < allLevelObjective.Count){
                 PlayerPrefs.SetInt(LAST_UNLOCKED_LEVEL, instance.currentLevelObjective.levelNumber + 1);
             }
         } 

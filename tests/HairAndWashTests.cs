@@ -171,7 +171,7 @@ public class HairAndWashTests : GameTest
     }
 
     [Fact]
-    public void CompletingLevel40sLastTaskShowsTheCongratulationOnlyOnce()
+    public void CompletingLevel40sLastTaskShowsTheCongratulationOnlyOnceAndUnlocksNoLevelPastIt()
     {
         Own("TOWEL", "PERFUME");
         StartTask(40);
@@ -202,8 +202,10 @@ public class HairAndWashTests : GameTest
         WashAll();
         Assert.Equal("Task Complete", Scene);
         Assert.False(Find("CongratulationPanel"));
-        Run("click Menu", "wait 1");
-        Assert.Equal("MainMenu", Scene);
+        Run("click Next", "wait 1");
+        Assert.Equal("LevelSelection", Scene);
+        Run("click Back", "wait 2", "click FreeMode", "wait 1");
+        Assert.Equal("UpdateFreeMode", Scene);
     }
 
     [Fact]
