@@ -126,8 +126,9 @@ public static partial class Scenes
     }
 
     /// <summary>What every gameplay scene holds. A LoadHair comes first, as GameManager's Start reads the
-    /// hair it loads; the scene's controller comes right after GameManager, whose Awake it relies on.</summary>
-    static Stage GameScene(Tool[] tools, bool loadsHair = false, Type controller = null, Dictionary<Tool, Type> classes = null)
+    /// hair it loads; the scene's controller comes right after GameManager, whose Awake it relies on. Only a
+    /// level's scene shows Done, Pause and the level tutorial; free mode's tutorial panel stays plain.</summary>
+    static Stage GameScene(Tool[] tools, bool loadsHair = false, Type controller = null, Dictionary<Tool, Type> classes = null, bool level = true)
     {
         var s = new Stage();
         if (loadsHair) s.loader = Build.Add<LoadHair>("HairLoader");
@@ -169,8 +170,8 @@ public static partial class Scenes
         // The zoom clip ends with its event, TaskPanelAnimComplete.
         play.taskPanel.AddClip("ZoomAmount", 0.5f, value => relay.TaskPanelAnimComplete());
         play.taskPanelOverlay = Build.Panel("TaskPanelOverlay", canvas, false).gameObject;
-        var done = manager.doneButton = Build.Button("Done", panel, play, "CompleteTask");
-        var pause = Build.Button("Pause", panel, play, "PauseButtonClicked");
+        var done = manager.doneButton = Build.Button("Done", panel, play, "CompleteTask", null, level);
+        var pause = Build.Button("Pause", panel, play, "PauseButtonClicked", null, level);
         play.pausePanel = Build.Panel("PausePanel", canvas, false).gameObject;
         Build.Button("Resume", play.pausePanel.transform, play, "ResumeButtonClicked");
         Build.Button("Restart", play.pausePanel.transform, play, "RestartButtonClicked");
@@ -202,7 +203,8 @@ public static partial class Scenes
         manager.popUpParent = Build.Panel("PopUps", canvas, false);
         if (s.tools.TryGetValue(Tool.COLORTOOL, out var brush)) ColorPanel(s, (ColorBrush)brush);
 
-        Tutorial(s, task, left, new[] { done, pause, task });
+        if (level) Tutorial(s, task, left, new[] { done, pause, task });
+        else play.tutorialPanel = Build.Panel("TutorialPanel", canvas, false).gameObject;
         Build.Add<EventSystem>("EventSystem");
         return s;
     }
@@ -406,7 +408,7 @@ public static partial class Scenes
 
     static void FreeMode()
     {
-        var s = GameScene(freeTools, controller: typeof(FreeBarberModeController), classes: new Dictionary<Tool, Type> { [Tool.TRIMMER_1] = typeof(TrimmerFreeMode) });
+        var s = GameScene(freeTools, controller: typeof(FreeBarberModeController), classes: new Dictionary<Tool, Type> { [Tool.TRIMMER_1] = typeof(TrimmerFreeMode) }, level: false);
         var free = (FreeBarberModeController)s.controller;
         free.BeardCutLoad = "FreeMode/BeardCutLoad";
         free.beardCutWidRazor = "FreeMode/BeardCutWidRazor";

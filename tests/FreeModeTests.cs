@@ -5,10 +5,10 @@ using Xunit;
 
 public class FreeModeTests : GameTest
 {
-    /// <summary>Opens free mode from the main menu on level 3, with the customer a restart keeps.</summary>
-    static void OpenFreeMode(int customer)
+    /// <summary>Opens free mode from the main menu on the level (3 unless given), with the customer a restart keeps.</summary>
+    static void OpenFreeMode(int customer, int level = 3)
     {
-        PlayerPrefs.SetInt(Utility.LAST_UNLOCKED_LEVEL, 3);
+        PlayerPrefs.SetInt(Utility.LAST_UNLOCKED_LEVEL, level);
         PlayerPrefs.SetInt(Utility.IsRestartFreeMode, 1);
         PlayerPrefs.SetInt(Utility.FREEMODE_RANDOMNUMBER, customer);
         Run("wait 1", "click FreeMode", "wait 1", "tap 100 100", "wait 4");
@@ -34,6 +34,21 @@ public class FreeModeTests : GameTest
         Assert.True(Find("GamePlayPanel"));
         Run("wait 1");
         Assert.Equal("", Find<Text>("Timer").text);
+    }
+
+    [Fact]
+    public void OnLevel1NoLevelTutorialRunsAndThereIsNoDoneOrPause()
+    {
+        OpenFreeMode(1, 1);
+        Assert.Equal(1, LevelController.instance.currentLevelObjective.levelNumber);
+        Assert.Null(Find("TutorialText"));
+        Run("click RAZOR_1");
+        Cut(1110);
+        Run("click HEMOSTATIC_PENCIL", "click Done", "click Pause");
+        Assert.DoesNotContain("not interactable", screen.ToString());
+        Assert.Contains("no active button Done", screen.ToString());
+        Assert.Contains("no active button Pause", screen.ToString());
+        Assert.Equal("UpdateFreeMode", Scene);
     }
 
     [Fact]
