@@ -32,7 +32,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void BackFromTheShopShowsTaskCompleteAsItWasWithoutAddingItsCoinsAgain()
+    public void BackFromTheShopShowsTaskCompleteAsItWasWithoutAddingItsCoinsAgainAndMenuLeavesIt()
     {
         StartTask(2);
         Run("click RAZOR_1");
@@ -48,6 +48,8 @@ public class ShopTests : GameTest
         Assert.True(Find<Button>("Next").interactable);
         Run("wait 3");
         Assert.Equal(coins, PlayerPrefs.GetInt(Utility.COIN));
+        Run("click Menu", "wait 1");
+        Assert.Equal("MainMenu", Scene);
     }
 
     [Fact]
