@@ -159,10 +159,6 @@ public class AdMob : MonoBehaviour
     {
     }
 
-    /// <summary>
-    /// The interstitial is loaded once; nothing here requests a new one after it is shown, so later
-    /// calls to ShowInterstitial take the not-loaded branch.
-    /// </summary>
     public void HandleInterstitialOpened(object sender, EventArgs args)
     {
         if (PlayerPrefs.GetInt(Utility.Sound) == 1)
@@ -180,6 +176,9 @@ public class AdMob : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         HandleInterstitialClosing(sender, args);
+        // A shown interstitial is used up, so the next one is requested here.
+        interstitial.Destroy();
+        RequestInterstitial();
         if (OnCloseIntestitial != null) OnCloseIntestitial();
     }
 

@@ -22,19 +22,19 @@ public class EyeAnimation : MonoBehaviour {
     {
         int d = 0;
 
-        // With eyeDownSpeed 2 the loop exits at d = 102, so the last weight written exceeds 100.
+        // With eyeDownSpeed 2 the loop exits at d = 102; the weight written is held at 100.
         while (d <= 100)
         {
             d += eyeDownSpeed;
-            skinRenderer.SetBlendShapeWeight(0, d);
+            skinRenderer.SetBlendShapeWeight(0, Mathf.Clamp(d, 0, 100));
             yield return null;
         }
         yield return new WaitForSeconds(stayTime);
-        // Going up by 5 from 102 stops at -3, the final weight.
+        // Going up by 5 from 102 stops at -3; the weight written is held at 0.
         while (d > 0)
         {
             d -= eyeUpSpeed;
-            skinRenderer.SetBlendShapeWeight(0, d);
+            skinRenderer.SetBlendShapeWeight(0, Mathf.Clamp(d, 0, 100));
             yield return null;
         }
 
@@ -52,14 +52,14 @@ public class EyeAnimation : MonoBehaviour {
         while (d <= 100)
         {
             d += facedownspeed;
-            skinRenderer.SetBlendShapeWeight(1, d);
+            skinRenderer.SetBlendShapeWeight(1, Mathf.Clamp(d, 0, 100));
             yield return null;
         }
         yield return new WaitForSeconds(0);
         while (d > 0)
         {
             d -= faceupspeed;
-            skinRenderer.SetBlendShapeWeight(1, d);
+            skinRenderer.SetBlendShapeWeight(1, Mathf.Clamp(d, 0, 100));
             yield return null;
         }
 

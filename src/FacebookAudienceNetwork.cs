@@ -16,6 +16,7 @@ public class FacebookAudienceNetwork : MonoBehaviour
         if ( instance != null && instance != this)
         {
             Destroy(gameObject);
+            return;
         }else
         {
             instance = this;
@@ -67,6 +68,7 @@ public class FacebookAudienceNetwork : MonoBehaviour
     public void HideBanner()
     {
         Debug.Log("Hide banner FAN : " + isLoadedBanner);
+        AdinCube.Banner.Hide();
         if (isLoadedBanner)
         {
             adView.Dispose();

@@ -148,7 +148,6 @@ public class GameManager : MonoBehaviour{
         
         // All input handling is ignored until the intro camera move finishes.
         if(!isDollyCameraMoving){
-            UpdateEditor();
             if (Input.GetMouseButtonDown(0)){
                 PointerEventData eventData      = new PointerEventData(EventSystem.current);
                 eventData.position              = Input.mousePosition;
@@ -198,6 +197,7 @@ public class GameManager : MonoBehaviour{
                     isMouseOnUI   = true;
                 }
             }
+            UpdateEditor();
 
             if (Input.GetMouseButton(0) ){                                                        //checking if mouse clicked
                 if(currentSelectedTools != Tool.NONE && !isMouseOnUI){                                      //if any tool is selected
@@ -378,7 +378,7 @@ public class GameManager : MonoBehaviour{
         GameObject g               = Instantiate(allPopUp[toolIndex]);
         g.transform.SetParent(popUpParent);
         g.GetComponent<RectTransform>().anchoredPosition    = Vector2.zero;
-        g.GetComponent<RectTransform>().localScale          = Vector2.one;
+        g.GetComponent<RectTransform>().localScale          = Vector3.one;
         // Pausing game time freezes the scene while the purchase popup is open. Any code that
         // closes the popup must set the time scale back.
         Time.timeScale             = 0;
@@ -398,6 +398,7 @@ public class GameManager : MonoBehaviour{
             if (Time.time < tapTimer + tapThreshold){
                 // Time to double Tap
                 tap            = false;
+                tapTimer       = Time.time - tapThreshold;
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hitforcheckRotate)){
                     // Only tools whose direct parent lacks Tools rotate, so the rotated object is
                     // the group.

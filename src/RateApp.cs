@@ -66,7 +66,7 @@ public class RateApp : MonoBehaviour
         // Escaped so spaces and line breaks survive inside the mailto query string.
         emailSubject = Uri.EscapeUriString(emailSubject);
 
-        emailBody = Uri.EscapeUriString(emailBody);
+        emailBody = Uri.EscapeDataString(emailBody);
 
         Application.OpenURL("mailto:" + toEmail + "?subject=" + emailSubject + "&body=" + emailBody);
 

@@ -233,13 +233,13 @@ public class TaskComplete : MonoBehaviour
             // whatever the time.
             timeLeft += (timeValue * Time.deltaTime);
             minutes = ((int)(timeLeft / 60)).ToString("00");
-            seconds = (timeLeft % 60).ToString("00");
+            seconds = ((int)(timeLeft % 60)).ToString("00");
             timeTaken.text = minutes + ":" + seconds;
             yield return null;
         }
 
         minutes = ((int)(timeValue / 60)).ToString("00");
-        seconds = (timeValue % 60).ToString("00");
+        seconds = ((int)(timeValue % 60)).ToString("00");
         timeTaken.text = minutes + " : " + seconds;
 
         int earnedCoin = EarnedCoin();

@@ -60,6 +60,7 @@ namespace GoogleMobileAds.Api
         }
 
         public bool IsLoaded() { return loaded; }
+        public void Destroy() { loaded = false; }
 
         /// <summary>Opens and closes at once; a shown interstitial is used up.</summary>
         public void Show()
@@ -140,6 +141,7 @@ namespace AdinCube
         public enum Position { Bottom }
 
         public static void Show(Size size, Position position) { }
+        public static void Hide() { }
     }
 
     public static class Interstitial

@@ -136,6 +136,7 @@ public class ShopTests : GameTest
         Assert.Equal(0, volumeWhileOpen);
         Assert.Equal(1, AudioListener.volume);
         Assert.Equal(1, closed);
+        Assert.True(((GoogleMobileAds.Api.InterstitialAd)Private(admob, "interstitial")).IsLoaded());
         Run("send AdMob ShowInterstitial", "send AdMob ShowUnityAdd");
         Assert.Equal(2, closed);
         Assert.Equal(1, finished);
