@@ -87,12 +87,11 @@ public class LevelController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The type parameter hides the LevelObjective class. Only fields JsonUtility can serialize are
-    /// kept.
+    /// Only fields JsonUtility can serialize are kept.
     /// </summary>
-    public static LevelObjective DeepCopy<LevelObjective>(LevelObjective item){  
+    public static T DeepCopy<T>(T item){  
         string json                    = JsonUtility.ToJson(item);
-		LevelObjective result          = JsonUtility.FromJson<LevelObjective>(json);
+		T result                       = JsonUtility.FromJson<T>(json);
 		return result;
     }
 }

@@ -55,10 +55,10 @@ public class Razor : Tools
             // Aligning with the camera's parent keeps the falling hair facing the view.
             obj.transform.rotation = Camera.main.transform.parent.rotation;
             other.gameObject.SetActive(false);
-            string nameof = other.gameObject.name;
+            string pieceName = other.gameObject.name;
             // The piece is matched to its BeardDetails entry by GameObject name, so names must be
             // unique among current pieces.
-            BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == nameof);
+            BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == pieceName);
             GameManager.instance.currentBeard.Remove(detail);
 
         }

@@ -54,7 +54,7 @@ public class SceneManagement : MonoBehaviour
         }
         else if (mode == LoadSceneMode.Additive)
         {
-            StartCoroutine(LoadedScene2());
+            StartCoroutine(LoadedSceneAdditive());
         }
     }
     #endregion
@@ -104,7 +104,7 @@ public class SceneManagement : MonoBehaviour
         fadeImage.gameObject.SetActive(false);
     }
 
-    private IEnumerator LoadedScene2()
+    private IEnumerator LoadedSceneAdditive()
     {
         anim.SetInteger("fade", 1);
         yield return new WaitUntil(() => fadeImage.color.a == 0);

@@ -50,8 +50,8 @@ public class Scissor : Tools
                 HairToolController.instance.ToolCollide(other.gameObject);
             }
             // The currentBeard entry is removed by GameObject name before the piece is hidden.
-            string nameof = other.gameObject.name;
-            BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == nameof);
+            string pieceName = other.gameObject.name;
+            BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == pieceName);
             GameManager.instance.currentBeard.Remove(detail);
 
             other.gameObject.SetActive(false);

@@ -49,8 +49,8 @@ public class ScissorForBeardCut : Tools
                 GameObject obj = PoolManager.instance.GetObjectFromPool(GameManager.instance.beardFallEffect, 10);
                 obj.transform.position = other.transform.position;
                 obj.transform.rotation = Camera.main.transform.parent.rotation;
-                string nameof = other.gameObject.name;
-                BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == nameof);
+                string pieceName = other.gameObject.name;
+                BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == pieceName);
               
                 GameManager.instance.currentBeard.Remove(detail);
                 // The entry is removed, changed and added again, which moves it to the end of

@@ -46,10 +46,10 @@ public class ScissorForNewHairCut : Tools
             {
                 HairToolController.instance.ToolCollide(other.gameObject);
             }
-            string nameof = other.gameObject.name;
+            string pieceName = other.gameObject.name;
             // Pieces named "child1" or "child0" are hidden without touching currentBeard, so they
             // have no BeardDetails entry to remove.
-            if (nameof == "child1" || nameof == "child0")
+            if (pieceName == "child1" || pieceName == "child0")
             {
                 other.gameObject.SetActive(false);
             }
@@ -57,7 +57,7 @@ public class ScissorForNewHairCut : Tools
             {
                 // Other pieces are matched by name and removed from currentBeard before being
                 // hidden.
-                BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == nameof);
+                BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == pieceName);
                 GameManager.instance.currentBeard.Remove(detail);
                 other.gameObject.SetActive(false);
             }

@@ -127,8 +127,8 @@ public class TaskComplete : MonoBehaviour
                             (int)((mLevelController.currentTask.totalTime - mLevelController.currentTask.timeTaken) /
                             mLevelController.currentTask.totalTime * 10);
 
-                var cc = PlayerPrefs.GetInt("mult", 60);
-                coin = coin * cc / 19;
+                var multiplier = PlayerPrefs.GetInt("mult", 60);
+                coin = coin * multiplier / 19;
                 return coin;
             }
             else
@@ -137,15 +137,15 @@ public class TaskComplete : MonoBehaviour
                             (int)((mLevelController.currentTask.totalTime - mLevelController.currentTask.timeTaken) /
                             mLevelController.currentTask.totalTime * 10);
 
-                var cc = PlayerPrefs.GetInt("mult", 60);
-                coin = coin * cc / 19;
+                var multiplier = PlayerPrefs.GetInt("mult", 60);
+                coin = coin * multiplier / 19;
                 return coin;
             }
         }
         else
         {
-            var cc = PlayerPrefs.GetInt("mult", 60);
-            int res = -5 * cc / 19;
+            var multiplier = PlayerPrefs.GetInt("mult", 60);
+            int res = -5 * multiplier / 19;
             return res;
         }
     }

@@ -42,8 +42,8 @@ public class Tools : MonoBehaviour
 			isSelected = value;
 			if(value)
 			{
-				TouchDetect i = CheckRaycastMouse();
-				offset = i.pos - transform.position;
+				TouchDetect touch = CheckRaycastMouse();
+				offset = touch.pos - transform.position;
 			}
 		}
 	}
@@ -101,8 +101,8 @@ public class Tools : MonoBehaviour
 		canLerp = false;
 		if(Input.GetMouseButton(0))
 		{
-			TouchDetect i = CheckRaycastMouse();
-			transform.position = i.pos - offset;
+			TouchDetect touch = CheckRaycastMouse();
+			transform.position = touch.pos - offset;
 				transform.LookAt(Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y + 20, Camera.main.nearClipPlane)));
 		}
 	}

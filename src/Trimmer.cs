@@ -46,8 +46,8 @@ public class Trimmer : Tools
                 GameObject obj = PoolManager.instance.GetObjectFromPool(GameManager.instance.beardFallEffect, 10);
                 obj.transform.position = other.transform.position;
                 obj.transform.rotation = Camera.main.transform.parent.rotation;
-                string nameof = other.gameObject.name;
-                BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == nameof);
+                string pieceName = other.gameObject.name;
+                BeardDetails detail = GameManager.instance.currentBeard.Find(x => x.name == pieceName);
                 // Remove, change and add moves the updated entry to the end of the list.
                 GameManager.instance.currentBeard.Remove(detail);
                 detail.type = BeardType.Small;
