@@ -91,8 +91,7 @@ public class LevelController : MonoBehaviour {
     /// </summary>
     public static T DeepCopy<T>(T item){  
         string json                    = JsonUtility.ToJson(item);
-		T result                       = JsonUtility.FromJson<T>(json);
-		return result;
+		return JsonUtility.FromJson<T>(json);
     }
 }
 

@@ -145,8 +145,7 @@ public class TaskComplete : MonoBehaviour
         else
         {
             var multiplier = PlayerPrefs.GetInt("mult", 60);
-            int res = -5 * multiplier / 19;
-            return res;
+            return -5 * multiplier / 19;
         }
     }
 

@@ -15,7 +15,6 @@ public class ToolController : MonoBehaviour
     public List<GameObject> uiTools;
     public GameObject allbeardparent;
     public Animator taskAnimator;
-    private int unusedValue;
     /// <summary>
     /// Every assignment, even an unchanged value, resets the hit counter, re-enables colliders and
     /// shows only the tool at the new index.

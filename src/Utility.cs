@@ -74,9 +74,8 @@ public static class Utility
 
 	public static List<BeardDetails> Difference ( List<BeardDetails> list1, List<BeardDetails> list2)
 	{
-		var tempCollection = new List<BeardDetails>();
 		var commonList = Utility.FindCommon(list1, list2);
-		tempCollection = list1.ToList();
+		var tempCollection = list1.ToList();
 		tempCollection.RemoveAll(item => commonList.Contains(item));
 		return tempCollection;
 	}
