@@ -41,27 +41,27 @@ public class ColorBrush : Tools
         {
             if (other.gameObject.GetComponent<Beard>().type == BeardType.Large)
             {
-                ColoringFunctiolity(other, hLongMat);
+                ColoringFunctionality(other, hLongMat);
             }
             else if (other.gameObject.GetComponent<Beard>().type == BeardType.Short)
             {
-                ColoringFunctiolity(other, hShortMat);
+                ColoringFunctionality(other, hShortMat);
             }
         }
         else if (other.gameObject.tag == Tags.Beard && canDetectCollision)
         {
             if (other.gameObject.GetComponent<Beard>().type == BeardType.Large)
             {
-                ColoringFunctiolity(other, bLongMat);
+                ColoringFunctionality(other, bLongMat);
             }
             else if (other.gameObject.GetComponent<Beard>().type == BeardType.Short)
             {
-                ColoringFunctiolity(other, bShortMat);
+                ColoringFunctionality(other, bShortMat);
             }
         }
     }
 
-    private void ColoringFunctiolity(Collider other, Material mat)
+    private void ColoringFunctionality(Collider other, Material mat)
     {
         other.gameObject.GetComponent<MeshRenderer>().material = mat;
         // Records the chosen colour index on the piece so it can be checked later.

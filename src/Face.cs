@@ -7,11 +7,11 @@ public class Face : MonoBehaviour
     {
         if (LevelController.instance.currentLevelObjective.levelNumber != 1)
         {
-            CahngeMaterial();
+            ChangeMaterial();
         }
     }
 
-    void CahngeMaterial()
+    void ChangeMaterial()
     {
         // Applies the stored face (default 1) and stores another for the next load.
         Material mat = (Material)Resources.Load("Material/Face " + PlayerPrefs.GetInt(Utility.NEXT_FACE, 1));

@@ -10,7 +10,7 @@ public class FacebookAudienceNetwork : MonoBehaviour
     string interstitialPlacementID = string.Empty;
 
     bool isLoadedBanner;
-    bool isLoadedInterstial;
+    bool isLoadedInterstitial;
     void Awake()
     {
         if ( instance != null && instance != this)
@@ -87,7 +87,7 @@ public class FacebookAudienceNetwork : MonoBehaviour
         interstitialAd.InterstitialAdDidLoad = delegate()
         {
             Debug.Log ("Interstitial ad loaded.");
-            isLoadedInterstial = true;
+            isLoadedInterstitial = true;
         };
         interstitialAd.InterstitialAdDidFailWithError = delegate(string error)
         {
@@ -107,11 +107,11 @@ public class FacebookAudienceNetwork : MonoBehaviour
     }
     public void ShowInterstitial()
     {
-        Debug.Log("Show interstitial FAN : " + isLoadedInterstial);
-        if (isLoadedInterstial)
+        Debug.Log("Show interstitial FAN : " + isLoadedInterstitial);
+        if (isLoadedInterstitial)
         {
             interstitialAd.Show();
-            isLoadedInterstial = false;
+            isLoadedInterstitial = false;
             LoadInterstitial();
         }else if(AdinCube.Interstitial.IsReady())
             AdinCube.Interstitial.Show();

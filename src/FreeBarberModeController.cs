@@ -31,10 +31,10 @@ public static FreeBarberModeController instance;
     {
         LevelController.instance.freemode = true;
         // A restart keeps the customer it was given; otherwise one of the five is drawn.
-        randomSelectonOfTypeTask = PlayerPrefs.GetInt(Utility.IsRestartFreeMode, 0) == 1 ? PlayerPrefs.GetInt(Utility.FREEMODE_RANDOMNUMBER) : UnityEngine.Random.Range(1, 6);
+        randomSelectionOfTypeTask = PlayerPrefs.GetInt(Utility.IsRestartFreeMode, 0) == 1 ? PlayerPrefs.GetInt(Utility.FREEMODE_RANDOMNUMBER) : UnityEngine.Random.Range(1, 6);
         GenaratePrefab();
     }
-    int randomSelectonOfTypeTask;
+    int randomSelectionOfTypeTask;
     public void GenaratePrefab()
     {
        
@@ -42,9 +42,9 @@ public static FreeBarberModeController instance;
         GameObject face=null;
         
 
-        Debug.Log("1" + randomSelectonOfTypeTask);
+        Debug.Log("1" + randomSelectionOfTypeTask);
 
-        switch (randomSelectonOfTypeTask)
+        switch (randomSelectionOfTypeTask)
 
         {
             case 1:
@@ -149,7 +149,7 @@ public static FreeBarberModeController instance;
     }
     public void RestartFreeMode()
     {
-        PlayerPrefs.SetInt(Utility.FREEMODE_RANDOMNUMBER, randomSelectonOfTypeTask);
+        PlayerPrefs.SetInt(Utility.FREEMODE_RANDOMNUMBER, randomSelectionOfTypeTask);
         PlayerPrefs.SetInt(Utility.IsRestartFreeMode, 1);
         SceneManagement.instance.LoadScene(Utility.FREE_MODE);
     }

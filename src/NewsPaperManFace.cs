@@ -17,11 +17,11 @@ public class NewsPaperManFace : MonoBehaviour
         // where N is the saved NEXT_FACE value and defaults to 1.
         if (LevelController.instance.currentLevelObjective.levelNumber != 1)
         {
-            CahngeMaterial();
+            ChangeMaterial();
         }
     }
 
-    void CahngeMaterial()
+    void ChangeMaterial()
     {
         Material mat = (Material)Resources.Load("Material/Face " + PlayerPrefs.GetInt(Utility.NEXT_FACE, 1));
         GetComponent<Renderer>().material= mat;
