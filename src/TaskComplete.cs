@@ -308,7 +308,7 @@ public class TaskComplete : MonoBehaviour
         accuracyImage.fillAmount = mLevelController.currentTask.percentageDone;
         accuracyText.text = (100 * accuracyImage.fillAmount).ToString("00") + " %";
         string minutes = ((int)(mLevelController.currentTask.timeTaken / 60)).ToString("00");
-        string seconds = (mLevelController.currentTask.timeTaken % 60).ToString("00");
+        string seconds = ((int)(mLevelController.currentTask.timeTaken % 60)).ToString("00");
         timeTaken.text = minutes + " : " + seconds;
         if (mLevelController.currentTask.status == Utility.COMPLETE)
         {

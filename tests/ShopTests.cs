@@ -40,10 +40,12 @@ public class ShopTests : GameTest
         Run("click Done", "wait 4");
         int coins = PlayerPrefs.GetInt(Utility.COIN);
         string earned = Find<Text>("CoinEarnedText").text;
+        string time = Find<Text>("TimeTaken").text;
         Run("click Shop", "wait 1", "click Back", "wait 1");
         Assert.Equal("Task Complete", Scene);
         Assert.Equal("100 %", Find<Text>("AccuracyText").text);
         Assert.Equal(earned, Find<Text>("CoinEarnedText").text);
+        Assert.Equal(time, Find<Text>("TimeTaken").text);
         Assert.Equal(coins.ToString(), Find<Text>("Coins").text);
         Assert.True(Find<Button>("Next").interactable);
         Run("wait 3");
